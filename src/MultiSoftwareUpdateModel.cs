@@ -274,7 +274,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
     /// <summary>
     /// An update can start only if no update is running on the connection, product info was read
-    /// and is not null, its status is Ok or Warning, and a non-empty software version is selected.
+    /// and is not null, its status is UpToDate or OutOfDate, and a non-empty software version is
+    /// selected.
     /// </summary>
     public bool CanStartSoftwareUpdate(IConnection connection)
     {
@@ -293,7 +294,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
           if (productInfo != null)
           {
-            if (productInfo.Status == SoftwareStatus.Ok || productInfo.Status == SoftwareStatus.Warning)
+            if (productInfo.Status == SoftwareStatus.UpToDate || productInfo.Status == SoftwareStatus.OutOfDate)
             {
               if (this.selectedSoftwareInfos.ContainsKey(connectionId) && !string.IsNullOrEmpty(this.selectedSoftwareInfos[connectionId]))
               {
