@@ -80,7 +80,9 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Controls
             // number.
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, orginalValue, string.Empty, errorText, cellStyle, advancedBorderStyle, paintParts);
 
-            Font font = this.OwningColumn.InheritedStyle.Font;
+            // The cell's inherited style carries the column's font from the grid; under Mono the
+            // column's own InheritedStyle has no font.
+            Font font = cellStyle.Font;
             // The message is drawn one point smaller than the column font; the font is disposed
             // after drawing.
             using (Font smallFont = new Font(font.FontFamily, font.Size - 1f))
