@@ -261,11 +261,11 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             }
         }
 
-        public void AdvancedUserInteractionRequested(string connectionId, string message, string title, MessageBoxButtons buttons)
+        public void AdvancedUserInteractionRequested(string connectionId, string title, string message, MessageBoxButtons buttons)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke((MethodInvoker)(() => this.AdvancedUserInteractionRequested(connectionId, message, title, buttons)));
+                this.Invoke((MethodInvoker)(() => this.AdvancedUserInteractionRequested(connectionId, title, message, buttons)));
                 return;
             }
 
@@ -314,12 +314,18 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             DataGridViewRow row = this.FindRow(connectionId);
             if (row != null)
             {
-                // Puts the row back to idle: empty bar, no message, no status icon, Refresh usable
-                // again and Start off until the item is updated.
+                // Puts the row back to idle: no status icon, Refresh usable again and Start off
+                // until the item is updated. A failed operation keeps its bar, faulted, with the
+                // message; a successful one leaves an empty bar with no message.
                 DataGridViewCell cell = row.Cells[(int)ConnectionListColumns.Progress];
                 DataGridViewProgressBarCell progressBarCell = cell as DataGridViewProgressBarCell;
                 
-                if (progressBarCell != null)
+                if (progressBarCell != null && failed)
+                {
+                    progressBarCell.Message = message;
+                    progressBarCell.ProgressBarState = ProgressBarState.Faulted;
+                }
+                else if (progressBarCell != null)
                 {
                     progressBarCell.Value = 0;
                     progressBarCell.Message = string.Empty;
