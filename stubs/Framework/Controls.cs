@@ -86,19 +86,17 @@ namespace Nokia.CareSuite.UI.Controls.WarningDialog
             this.Icon = icon;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.AutoSize = true;
-            this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            this.ClientSize = new Size(420, 140);
 
-            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
-            DialogResult[] results = Choices(buttons);
-            for (int i = results.Length - 1; i >= 0; i--)
+            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40 };
+            foreach (DialogResult result in Choices(buttons))
             {
-                buttonPanel.Controls.Add(new Button { Text = results[i].ToString(), DialogResult = results[i] });
+                buttonPanel.Controls.Add(new Button { Text = result.ToString(), DialogResult = result });
             }
 
-            this.Controls.Add(new Label { Text = message, AutoSize = true, MaximumSize = new Size(400, 0), Dock = DockStyle.Top, Padding = new Padding(12) });
+            this.Controls.Add(new Label { Text = message, Dock = DockStyle.Fill, Padding = new Padding(12) });
             this.Controls.Add(buttonPanel);
-            this.AcceptButton = (IButtonControl)buttonPanel.Controls[buttonPanel.Controls.Count - 1];
+            this.AcceptButton = (IButtonControl)buttonPanel.Controls[0];
         }
 
         private static DialogResult[] Choices(MessageBoxButtons buttons)
