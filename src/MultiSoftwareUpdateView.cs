@@ -320,16 +320,11 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
                 DataGridViewCell cell = row.Cells[(int)ConnectionListColumns.Progress];
                 DataGridViewProgressBarCell progressBarCell = cell as DataGridViewProgressBarCell;
                 
-                if (progressBarCell != null && failed)
+                if (progressBarCell != null)
                 {
-                    progressBarCell.Message = message;
-                    progressBarCell.ProgressBarState = ProgressBarState.Faulted;
-                }
-                else if (progressBarCell != null)
-                {
-                    progressBarCell.Value = 0;
-                    progressBarCell.Message = string.Empty;
-                    progressBarCell.ProgressBarState = ProgressBarState.Normal;
+                    progressBarCell.Value = failed ? progressBarCell.Value : 0;
+                    progressBarCell.Message = failed ? message : string.Empty;
+                    progressBarCell.ProgressBarState = failed ? ProgressBarState.Faulted : ProgressBarState.Normal;
                 }
 
                 UpdateStatusCell(row, (int)ConnectionListColumns.InfoIcon, new StatusEntry(StatusType.Empty));
