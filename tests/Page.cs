@@ -23,33 +23,31 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
 
         private readonly StringWriter output = new StringWriter();
 
+        private readonly HostCommands commands;
+
+        private readonly Form form;
+
         public Page(params string[] commands)
         {
             TextWriter writer = TextWriter.Synchronized(this.output);
             this.Connections = new HostConnectionManager();
-            this.Configuration = new HostProductConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "products.txt"));
+            HostProductConfiguration configuration = new HostProductConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "products.txt"));
             HostApplicationNetworkMode networkMode = new HostApplicationNetworkMode();
-            this.Commands = new HostCommands(this.Connections, networkMode, writer);
-            this.View = new MultiSoftwareUpdateView(this.Connections, this.Configuration, new HostActionReporting(writer), networkMode, new HostReservationManager(writer));
-            SimulatedAdaptation adaptation = new SimulatedAdaptation(this.Connections, this.Configuration);
+            this.commands = new HostCommands(this.Connections, networkMode, writer);
+            this.View = new MultiSoftwareUpdateView(this.Connections, configuration, new HostActionReporting(writer), networkMode, new HostReservationManager(writer));
+            SimulatedAdaptation adaptation = new SimulatedAdaptation(this.Connections, configuration);
             this.View.AddSupport(adaptation, adaptation);
             this.Run(commands);
-            this.Form = new Form { ClientSize = this.View.Size };
-            this.Form.Controls.Add(this.View);
-            this.Form.Show();
+            this.form = new Form { ClientSize = this.View.Size };
+            this.form.Controls.Add(this.View);
+            this.form.Show();
             this.Grid = this.View.Controls.OfType<DataGridView>().Single();
             ((IActivatable)this.View).Activate();
         }
 
         public HostConnectionManager Connections { get; private set; }
 
-        public HostProductConfiguration Configuration { get; private set; }
-
-        public HostCommands Commands { get; private set; }
-
         public MultiSoftwareUpdateView View { get; private set; }
-
-        public Form Form { get; private set; }
 
         public DataGridView Grid { get; private set; }
 
@@ -72,7 +70,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
         {
             foreach (string command in commands)
             {
-                this.Commands.Execute(command);
+                this.commands.Execute(command);
             }
         }
 
@@ -171,10 +169,10 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
                 Thread.Sleep(10);
             }
 
-            this.Form.Dispose();
+            this.form.Dispose();
         }
 
-        public static string[] Lines(string output)
+        private static string[] Lines(string output)
         {
             return output.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
         }

@@ -107,10 +107,6 @@ namespace Nokia.CareSuite.UI.Controls.WarningDialog
                     return new[] { DialogResult.OK, DialogResult.Cancel };
                 case MessageBoxButtons.AbortRetryIgnore:
                     return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
-                case MessageBoxButtons.YesNoCancel:
-                    return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-                case MessageBoxButtons.YesNo:
-                    return new[] { DialogResult.Yes, DialogResult.No };
                 case MessageBoxButtons.RetryCancel:
                     return new[] { DialogResult.Retry, DialogResult.Cancel };
                 default:
