@@ -75,22 +75,22 @@ namespace Host
 
         private static SimulatedPhone Phone(string[] words)
         {
-            switch (words.Length)
+            if (words.Length == 3)
             {
-                case 3:
-                    return null;
-                case 4:
-                case 6:
-                    string productType = words[3] == "?" ? string.Empty : words[3];
-                    if (productType.Length > 0 && words.Length == 4)
-                    {
-                        throw new ArgumentException("a product type needs a software version and a product code");
-                    }
-
-                    return words.Length == 4 ? new SimulatedPhone(productType, "-", string.Empty) : new SimulatedPhone(productType, words[4], words[5]);
-                default:
-                    throw new ArgumentException("wrong number of words");
+                return null;
             }
+
+            if (words.Length == 4 && words[3] == "?")
+            {
+                return new SimulatedPhone(string.Empty, "-", string.Empty);
+            }
+
+            if (words.Length == 6)
+            {
+                return new SimulatedPhone(words[3] == "?" ? string.Empty : words[3], words[4], words[5]);
+            }
+
+            throw new ArgumentException("a phone needs a product type (or ?), a software version and a product code");
         }
     }
 }
