@@ -20,6 +20,11 @@ namespace Host
     {
         private const string SoftwareUpdateFeature = "Software Update";
 
+        /// <summary>
+        /// What a type that is not in the file gets: not supported, no features, media or versions.
+        /// </summary>
+        private static readonly Product Unsupported = new Product { Features = List(string.Empty), Media = List(string.Empty), SoftwareVersions = List(string.Empty) };
+
         private readonly Dictionary<string, Product> products = new Dictionary<string, Product>(StringComparer.OrdinalIgnoreCase);
 
         public HostProductConfiguration(string path)
@@ -71,12 +76,7 @@ namespace Host
         private Product Find(string productType)
         {
             Product product;
-            if (productType == null || !this.products.TryGetValue(productType, out product))
-            {
-                product = new Product { Features = List(string.Empty), Media = List(string.Empty), SoftwareVersions = List(string.Empty) };
-            }
-
-            return product;
+            return productType != null && this.products.TryGetValue(productType, out product) ? product : Unsupported;
         }
 
         private sealed class Product : IProductSupportInfo, IFeatureSupportConfiguration
