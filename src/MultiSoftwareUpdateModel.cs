@@ -634,7 +634,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
     /// <summary>
     /// This also serves the early rejections in StartSoftwareUpdate, which call it directly with an
-    /// error.
+    /// error. A rejection while an update runs on the connection leaves that update alone.
     /// </summary>
     private void HandleSoftwareUpdateCompleted(object sender, FlashingCompletedEventArgs e)
     {
@@ -647,6 +647,11 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
       {
         if (this.connectionsWithOnGoingFlashing.ContainsKey(e.Connection.ConnectionId))
         {
+          if (sender == this)
+          {
+            return;
+          }
+
           this.connectionsWithOnGoingFlashing.Remove(e.Connection.ConnectionId);
         }
       }

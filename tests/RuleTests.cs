@@ -43,6 +43,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
 
             model.StartSoftwareUpdate(phone);
             Assert.False(model.CanStartSoftwareUpdate(phone));
+            model.StartSoftwareUpdate(phone);
+            Assert.False(model.CanStartSoftwareUpdate(phone));
             this.connections.Remove("C1");
         }
 
