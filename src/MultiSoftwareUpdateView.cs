@@ -148,6 +148,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             {
                 UpdateRowCells(row, item);
             }
+
+            this.UpdateStartAllButton();
         }
 
         /// <summary>
@@ -170,6 +172,9 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             {
                 ((IMultiSoftwareUpdateView)this).AddItem(item);
             }
+
+            // Recomputed here too, since an empty sequence adds no row to recompute it.
+            this.UpdateStartAllButton();
         }
 
         /// <summary>
@@ -188,6 +193,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             if (row != null)
             {
                 this.ConnectionsDataGridView.Rows.Remove(row);
+                this.UpdateStartAllButton();
             }
         }
 

@@ -178,16 +178,23 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
         }
 
         [Fact]
-        public void AfterDeactivateConnectionEventsNoLongerChangeThePage()
+        public void AfterDeactivateConnectionEventsNoLongerChangeThePageUntilItIsActivatedAgain()
         {
             using (Page page = new Page("add C1 USB PT-100 20.5 0590001"))
             {
+                Button startAll = Page.Descendants(page.View).OfType<CareSuiteButton>().Single(button => button.Text == "Start All");
+                page.WaitFor(() => startAll.Enabled);
                 ((IActivatable)page.View).Deactivate();
                 page.Run("add C2 USB PT-200 12.0 0590002", "mode Offline", "remove C1");
 
                 Assert.Null(page.Row("C2"));
                 Assert.NotNull(page.Row("C1"));
                 Assert.Equal(1, page.Count("Product identified."));
+
+                page.Run("remove C2");
+                ((IActivatable)page.View).Activate();
+                Assert.Equal(0, page.Grid.Rows.Count);
+                Assert.False(startAll.Enabled);
             }
         }
 
