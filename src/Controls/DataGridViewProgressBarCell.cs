@@ -201,9 +201,9 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Controls
 
         private void RenderProgressBarRightCap(Graphics graphics, Rectangle bounds, int width)
         {
-            // The right cap appears only once the fill reaches within the cap width of the right
-            // edge.
-            width -= bounds.Width - ProgressBarCapSize.Width - ProgressBarPadding.Horizontal;
+            // The right cap appears only once the fill reaches within the cap width of the end of
+            // the usable width, so a full bar draws the whole cap.
+            width -= bounds.Width - (2 * HorizontalOffset) - 1 - ProgressBarCapSize.Width;
 
             if (width <= 0)
             {
