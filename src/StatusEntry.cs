@@ -11,7 +11,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
     /// Shows the status and message in the debugger; the status shown is the enum, and the image is
     /// left out.
     /// </summary>
-    [DebuggerDisplay("Status = {status}; Message = {Message}")]
+    [DebuggerDisplay("Status = {Status}; Message = {Message}")]
     internal sealed class StatusEntry
     {
         /// <summary>
