@@ -42,6 +42,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
             this.form.Controls.Add(this.View);
             this.form.Show();
             this.Grid = this.View.Controls.OfType<DataGridView>().Single();
+            this.StartAll = Descendants(this.View).OfType<CareSuiteButton>().Single(button => button.Text == "Start All");
             ((IActivatable)this.View).Activate();
         }
 
@@ -50,6 +51,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
         public MultiSoftwareUpdateView View { get; private set; }
 
         public DataGridView Grid { get; private set; }
+
+        public Button StartAll { get; private set; }
 
         /// <summary>
         /// The caption and the texts of the last dialog answered.

@@ -156,12 +156,11 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
             using (Page page = new Page("add C1 USB PT-100 20.5 0590001", "add C2 USB PT-200 12.0 0590002", "add C3 USB PT-400 1.0 0590003", "add C4 USB PT-100 - 0590004", "add C5 USB"))
             {
                 page.WaitFor(() => page.Count("| Product: {0}, Software: {1} |") == 4);
-                Button startAll = Page.Descendants(page.View).OfType<CareSuiteButton>().Single(button => button.Text == "Start All");
-                Assert.True(startAll.Enabled);
-                startAll.PerformClick();
+                Assert.True(page.StartAll.Enabled);
+                page.StartAll.PerformClick();
 
                 Assert.Equal(new[] { "Reserve C1; reserved: C1", "Reserve C2; reserved: C1,C2" }, page.Reservations);
-                Assert.False(startAll.Enabled);
+                Assert.False(page.StartAll.Enabled);
             }
         }
 
@@ -182,8 +181,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
         {
             using (Page page = new Page("add C1 USB PT-100 20.5 0590001"))
             {
-                Button startAll = Page.Descendants(page.View).OfType<CareSuiteButton>().Single(button => button.Text == "Start All");
-                page.WaitFor(() => startAll.Enabled);
+                page.WaitFor(() => page.StartAll.Enabled);
                 ((IActivatable)page.View).Deactivate();
                 page.Run("add C2 USB PT-200 12.0 0590002", "mode Offline", "remove C1");
 
@@ -194,7 +192,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate.Tests
                 page.Run("remove C2");
                 ((IActivatable)page.View).Activate();
                 Assert.Equal(0, page.Grid.Rows.Count);
-                Assert.False(startAll.Enabled);
+                Assert.False(page.StartAll.Enabled);
             }
         }
 
