@@ -29,13 +29,14 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
     private readonly IApplicationNetworkMode applicationNetworkMode;
 
-    private readonly IReservationManager reservationManagerManager;
+    private readonly IReservationManager reservationManager;
 
     private readonly string featureName;
 
     /// <summary>
     /// Connection ids are compared case-insensitively here and in the other dictionaries, so ids
-    /// that differ only in case share one entry. Line 578 uses the same rule when matching ids.
+    /// that differ only in case share one entry. HandleSoftwareUpdateCompleted uses the same rule
+    /// when matching ids.
     /// </summary>
     private readonly Dictionary<string, string> selectedSoftwareInfos = new Dictionary<string, string>(16, StringComparer.OrdinalIgnoreCase);
 
@@ -43,7 +44,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
     private readonly object locker = new object();
 
-    private IMultiSoftwareUpdate multiRefurbishContainer;
+    private IMultiSoftwareUpdate multiSoftwareUpdateContainer;
 
     private ISystemHelper systemHelper;
 
@@ -85,8 +86,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
       this.productConfiguration = productConfiguration;
       this.reporting = reporting;
       this.applicationNetworkMode = applicationNetworkMode;
-      this.reservationManagerManager = reservationManager;
-      this.multiRefurbishContainer = multiSoftwareUpdateContainer;
+      this.reservationManager = reservationManager;
+      this.multiSoftwareUpdateContainer = multiSoftwareUpdateContainer;
       this.systemHelper = systemHelper;
 
       // The view type must carry a FeatureAttribute. Its FeatureName is the key that
@@ -144,7 +145,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
       this.systemHelper.QueueWorkItem(delegate(object state)
       {
         IConnection refreshedConnection = (IConnection)state;
-        this.reservationManagerManager.Reserve(refreshedConnection.ConnectionId);
+        this.reservationManager.Reserve(refreshedConnection.ConnectionId);
         // The list row shows the refreshing text while the refresh runs. The update that follows
         // the refresh replaces it.
         this.OnConnectionListItemUpdated(new ConnectionListItemEventArgs(new ConnectionListItem(connection, Properties.Resources.ProductInfo_Refreshing, new StatusEntry(StatusType.Empty), null, this.FeatureSupported(connection), false)));
@@ -155,14 +156,14 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
         }
         finally
         {
-          this.reservationManagerManager.Release(refreshedConnection.ConnectionId);
+          this.reservationManager.Release(refreshedConnection.ConnectionId);
         }
       }, connection);
     }
 
     public void StartSoftwareUpdate(IConnection connection)
     {
-      ISoftwareUpdate softwareUpdate = this.multiRefurbishContainer.GetSoftwareUpdate(connection);
+      ISoftwareUpdate softwareUpdate = this.multiSoftwareUpdateContainer.GetSoftwareUpdate(connection);
 
       if (softwareUpdate == null)
       {
@@ -206,7 +207,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
       // The connection is reserved only after every check has passed, so the rejected paths above
       // have no reservation to release.
-      this.reservationManagerManager.Reserve(connection.ConnectionId);
+      this.reservationManager.Reserve(connection.ConnectionId);
 
       // The selection may be null if none was set. The adaptation receives that value as it is.
       softwareUpdate.Start(GetSelectedSoftwareInfo(connection.ConnectionId));
@@ -233,11 +234,11 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
     {
       lock (this.locker)
       {
-        ISoftwareUpdate multiRefurbish;
-        if (this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out multiRefurbish))
+        ISoftwareUpdate softwareUpdate;
+        if (this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out softwareUpdate))
         {
           Tracer<MultiSoftwareUpdateModel>.WriteInformation("User interaction for connection {0} returned '{1}'.", connection.ConnectionId, continueAction);
-          multiRefurbish.SetUserInteraction(continueAction);
+          softwareUpdate.SetUserInteraction(continueAction);
         }
       }
     }
@@ -246,14 +247,14 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
     {
       lock (this.locker)
       {
-        ISoftwareUpdate multiRefurbish;
-        this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out multiRefurbish);
+        ISoftwareUpdate softwareUpdate;
+        this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out softwareUpdate);
         // TryGetValue leaves the value null when there is no entry, and the type test then fails,
         // so an unknown connection is ignored.
-        if (multiRefurbish is IAdvancedUserInteraction)
+        if (softwareUpdate is IAdvancedUserInteraction)
         {
           Tracer<MultiSoftwareUpdateModel>.WriteInformation("Advanced user interaction for connection {0} returned '{1}'.", connection.ConnectionId, result);
-          ((multiRefurbish as IAdvancedUserInteraction)).SetAdvancedUserInteraction(result);
+          ((IAdvancedUserInteraction)softwareUpdate).SetAdvancedUserInteraction(result);
         }
       }
     }
@@ -262,12 +263,12 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
     {
       lock (this.locker)
       {
-        ISoftwareUpdate multiRefurbish;
-        this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out multiRefurbish);
-        if (multiRefurbish is IInputUserInteraction)
+        ISoftwareUpdate softwareUpdate;
+        this.connectionsWithOnGoingFlashing.TryGetValue(connection.ConnectionId, out softwareUpdate);
+        if (softwareUpdate is IInputUserInteraction)
         {
           Tracer<MultiSoftwareUpdateModel>.WriteInformation("Input user interaction for connection {0} returned '{1}' '{2}'.", connection.ConnectionId, result, resultValue);
-          ((multiRefurbish as IInputUserInteraction)).SetInputUserInteraction(result, resultValue);
+          ((IInputUserInteraction)softwareUpdate).SetInputUserInteraction(result, resultValue);
         }
       }
     }
@@ -310,7 +311,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
     public void AddSupport(IProductAdaptation adaptation, IMultiSoftwareUpdate multiSoftwareUpdate)
     {
-      ((MultiSoftwareUpdateContainer)this.multiRefurbishContainer).AddSupport(adaptation, multiSoftwareUpdate);
+      ((MultiSoftwareUpdateContainer)this.multiSoftwareUpdateContainer).AddSupport(adaptation, multiSoftwareUpdate);
     }
 
     /// <summary>
@@ -551,7 +552,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
         if (productInfo.IsProductSupported)
         {
-          IProductInfoReader productInfoReader = this.multiRefurbishContainer.GetProductInfoReader(connection);
+          IProductInfoReader productInfoReader = this.multiSoftwareUpdateContainer.GetProductInfoReader(connection);
           if (productInfoReader != null)
           {
             // The handler is attached before ReadAsync so that completion cannot be missed. A new
@@ -659,7 +660,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
       this.SendFlashingReport(e.Connection, e.Error);
       // This releases the reservation taken just before Start. Early rejections in
       // StartSoftwareUpdate also end up here, and in those cases no reservation was taken.
-      this.reservationManagerManager.Release(e.Connection.ConnectionId);
+      this.reservationManager.Release(e.Connection.ConnectionId);
       if (e.Error != null)
       {
         // After a failed update the phone state is unknown, so the connection is refreshed to read
