@@ -104,10 +104,10 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             // this view, since every view method works on those cells.
             this.InitializeComponent();
 
-            IMultiSoftwareUpdateModel viewModel = new MultiSoftwareUpdateModel(
+            IMultiSoftwareUpdateModel model = new MultiSoftwareUpdateModel(
                 this.connectionManager, this.productConfiguration, this.reporting, this.applicationNetworkMode, this.reservationManager);
 
-            this.presenter = new MultiSoftwareUpdatePresenter(this, viewModel);
+            this.presenter = new MultiSoftwareUpdatePresenter(this, model);
         }
 
         /// <summary>
@@ -323,8 +323,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
                 // Puts the row back to idle: no status icon, Refresh usable again and Start off
                 // until the item is updated. A failed operation keeps its bar, faulted, with the
                 // message; a successful one leaves an empty bar with no message.
-                DataGridViewCell cell = row.Cells[(int)ConnectionListColumns.Progress];
-                DataGridViewProgressBarCell progressBarCell = cell as DataGridViewProgressBarCell;
+                DataGridViewProgressBarCell progressBarCell = row.Cells[(int)ConnectionListColumns.Progress] as DataGridViewProgressBarCell;
                 
                 if (progressBarCell != null)
                 {
@@ -523,18 +522,18 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
         {
             // Start All is enabled when at least one row has an enabled Start button; with no rows
             // it stays disabled.
-            bool allEnabled = false;
+            bool anyEnabled = false;
 
             foreach (DataGridViewRow row in this.ConnectionsDataGridView.Rows)
             {
                 DataGridViewImageButtonCell startCell = row.Cells[(int)ConnectionListColumns.Start] as DataGridViewImageButtonCell;
                 if (startCell != null && startCell.Enabled)
                 {
-                    allEnabled = true;
+                    anyEnabled = true;
                 }
             }
 
-            this.StartAllButton.Enabled = allEnabled;
+            this.StartAllButton.Enabled = anyEnabled;
         }
 
         /// <summary>
@@ -566,8 +565,8 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
             // this id wins, and null means no row.
             foreach (DataGridViewRow row in this.ConnectionsDataGridView.Rows)
             {
-                if (row.Cells[(int)ConnectionListColumns.Connection].Value is IConnection cnn &&
-                    cnn.ConnectionId == connectionId)
+                if (row.Cells[(int)ConnectionListColumns.Connection].Value is IConnection connection &&
+                    connection.ConnectionId == connectionId)
                 {
                     return row;
                 }
@@ -727,15 +726,15 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 
             // This relies on the grid being single-select with full-row selection, so the edited
             // row is the single selected row.
-            IConnection connection = this.GetSelectedConnectionId();
+            IConnection connection = this.GetSelectedConnection();
             this.presenter.HandleSelectedSoftwareInfoChanged(connection, selectedComboBox.SelectedValue.ToString());
         }
 
         /// <summary>
-        /// Gets the selected connection id.
+        /// Gets the selected connection.
         /// </summary>
         /// <returns>The IConnection object.</returns>
-        private IConnection GetSelectedConnectionId()
+        private IConnection GetSelectedConnection()
         {
             // Any other selection count throws rather than guess which connection the choice
             // belongs to.
