@@ -8,7 +8,6 @@ using Nokia.CareSuite.MultiTools.Primitives;
 
 namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
 {
-    using Nokia.CareSuite.MultiTools.Primitives;
     using System.Collections.ObjectModel;
 
     /// <summary>
@@ -18,7 +17,7 @@ namespace Nokia.CareSuite.PlugIns.MultiSoftwareUpdate
     internal class ConnectionListItem
     {
         public ConnectionListItem(IConnection connection, string productInfo, StatusEntry status)
-            : this(connection, productInfo, status, (IProductInfo)null, false)
+            : this(connection, productInfo, status, null, false)
         {
         }
 
